@@ -432,8 +432,10 @@ namespace pigs
                 if (p.active)
                 {
                     if (p.checkCollision(boss))
+                    {
                         p.health = -1;
-                    p.notHit = false;
+                        p.notHit = false;
+                    }
                     destroyPlayer(p, gameTime);
 
 

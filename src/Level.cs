@@ -509,7 +509,7 @@ namespace pigs
                     // and Y in 10..19. Negating it sends the corn leftward and upward.
                     c.Initialize(-1 * new Vector2(rand.Next(3, 6), rand.Next(10, 20)));
                     if (p.buff)
-                        c.damage += 3.0f;
+                        c.Damage += 3;
                     cornBullets.Add(c);
                 }
                 else if (p.ID.Equals("ninja") && rand.Next(0, 50) == 1)
@@ -764,7 +764,7 @@ namespace pigs
             {
                 // These are else-if chains, so at most one achievement screen is added per level
                 // end. The normal game-over or win screen is only added when no achievement fires.
-                if (levelName.Equals("sur") && CurWave > 5 && !settings.achievements.sur25.achived)
+                if (levelName.Equals("sur") && CurWave > 25 && !settings.achievements.sur25.achived)
                 {
                     settings.achievements.sur25.achived = true;
                     ScreenManager.AddScreen(new AcheiveWinScreen(this.ScreenManager, settings.achievements.sur25),null);

@@ -96,7 +96,7 @@ namespace pigs
 
         void PlayGameMenuEntrySelected(object sender, PlayerIndexEventArgs e)
         {
-            ScreenManager.AddScreen(new MapLevelMenu(ScreenManager, settings), e.PlayerIndex);
+            ScreenManager.AddScreen(new LevelMenu(ScreenManager, settings), e.PlayerIndex);
         }
 
         void ScoresMenuEntrySelected(object sender, PlayerIndexEventArgs e)
