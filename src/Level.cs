@@ -1749,12 +1749,8 @@ namespace pigs
                 player.resetTimer = gameTime.TotalGameTime;
                 player.active = false;
                 player.alive = false;
-                // doEndGame can also be reached from commonUpdate in the same frame once every
-                // player is dead.
-                if (allPlayersDead())
-                {
-                    doEndGame(false);
-                }
+                // The game ends from commonUpdate once every player is dead, so one end screen is
+                // added, not two in the same frame.
             }
         }
     }
