@@ -12,10 +12,9 @@ using Xunit;
 namespace Pigs.Tests
 {
     [Collection("game")]
-    public class GameObjectTests
+    public class GameObjectTests : PlayTests
     {
-        readonly GameFixture fx;
-        public GameObjectTests(GameFixture fixture) { fx = fixture; }
+        public GameObjectTests(GameFixture fixture) : base(fixture) { }
 
         /// <summary>Keeps the level before its first wave and its player unhurt.</summary>
         static Action<GameTime> Calm(Level level) => t =>
@@ -66,7 +65,7 @@ namespace Pigs.Tests
                 city.currentKeyboardState = new KeyboardState(Keys.F);
                 var t = Play.Tick(16);
                 city.fireSlops(t);
-                city.fireSlops(t);
+                city.fireSlops(t); // F still held within the cooldown: no second slop
                 slop = city.slops.Single();
                 city.addBasic(-400, 230);
                 pig = city.pigs[0];
@@ -134,6 +133,16 @@ namespace Pigs.Tests
             Assert.Empty(fx.Run(() => p.flames.ToList()));
         }
 
+        /// <summary>A power-up of the kind at the player; the kind comes from the milliseconds of the drop time.</summary>
+        static PowerUp Drop(Level level, string kind)
+        {
+            var p = level.players[0];
+            var second = TimeSpan.FromSeconds(Math.Ceiling(Play.Now.TotalSeconds));
+            return Enumerable.Range(0, 1000)
+                .Select(ms => new PowerUp(p.center(), level.content, new GameTime(second + TimeSpan.FromMilliseconds(ms), TimeSpan.Zero)))
+                .First(u => u.name == kind);
+        }
+
         [Theory]
         [InlineData("bacon", 110, 0, 0.15)]
         [InlineData("tri", 100, 1, 0.22)]
@@ -143,15 +152,7 @@ namespace Pigs.Tests
         {
             var city = Play.Show(fx, new City(fx.Settings));
             var p = fx.Run(() => city.players[0]);
-            fx.Run(() =>
-            {
-                // The kind is drawn from the milliseconds of the drop time.
-                var second = TimeSpan.FromSeconds(Math.Ceiling(Play.Now.TotalSeconds));
-                var drop = Enumerable.Range(0, 1000)
-                    .Select(ms => new PowerUp(p.center(), city.content, new GameTime(second + TimeSpan.FromMilliseconds(ms), TimeSpan.Zero)))
-                    .First(u => u.name == kind);
-                city.powerups.Add(drop);
-            });
+            fx.Run(() => city.powerups.Add(Drop(city, kind)));
 
             Play.Steps(fx, city, 1, 16, Calm(city));
             Assert.Empty(fx.Run(() => city.powerups.ToList()));

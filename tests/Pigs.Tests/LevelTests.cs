@@ -61,14 +61,37 @@ namespace Pigs.Tests
         }
     }
 
-    [Collection("game")]
-    public class LevelTests : IDisposable
+    /// <summary>
+    /// Plays alone on the keyboard with sound off (with sound on, the many quick updates run
+    /// many times slower), then gives the shared options back as they were.
+    /// </summary>
+    public abstract class PlayTests : IDisposable
     {
-        readonly GameFixture fx;
-        public LevelTests(GameFixture fixture) { fx = fixture; }
+        protected readonly GameFixture fx;
+        readonly (int, bool, bool, bool) saved;
 
-        /// <summary>Leaves the shared achievements and high scores as a fresh game has them.</summary>
-        public void Dispose()
+        protected PlayTests(GameFixture fixture)
+        {
+            fx = fixture;
+            var s = fx.Settings;
+            saved = fx.Run(() => (s.numberOfPlayers, s.useKeyboard, s.useMouse, s.playSound));
+            fx.Run(() => (s.numberOfPlayers, s.useKeyboard, s.useMouse, s.playSound) = (1, true, false, false));
+        }
+
+        public virtual void Dispose()
+        {
+            var s = fx.Settings;
+            fx.Run(() => (s.numberOfPlayers, s.useKeyboard, s.useMouse, s.playSound) = saved);
+        }
+    }
+
+    [Collection("game")]
+    public class LevelTests : PlayTests
+    {
+        public LevelTests(GameFixture fixture) : base(fixture) { }
+
+        /// <summary>Also leaves the shared achievements and high scores as a fresh game has them.</summary>
+        public override void Dispose()
         {
             fx.Run(() =>
             {
@@ -76,6 +99,7 @@ namespace Pigs.Tests
                 fx.Settings.achievements.saveAchievments();
                 fx.Settings.hs.makeDefaultScores();
             });
+            base.Dispose();
         }
 
         void Achievements(bool all)
@@ -242,7 +266,15 @@ namespace Pigs.Tests
                 sk.pigs.Clear();
             });
 
-            Play.Steps(fx, sk, 600, 200, ShootAcross(sk, 380, 1), () => Play.Ended(sk));
+            var p = fx.Run(() => sk.players[0]);
+            fx.Run(() => p.score = 0);
+
+            // The boss's 10000 comes as it dies, while drunk pigs it called in are still out.
+            Play.Steps(fx, sk, 600, 200, ShootAcross(sk, 380, 1), () => p.score >= 10000);
+            Play.Steps(fx, sk, 3, each: t => p.health = 100);
+            Assert.False(Play.Ended(sk));
+
+            Play.Steps(fx, sk, 5, each: t => Play.KillPigs(sk), done: () => Play.Ended(sk));
             Assert.IsType<AcheiveWinScreen>(fx.Screens().Last());
             Assert.True(fx.Settings.achievements.skNoEscape.achived);
         }

@@ -9,10 +9,9 @@ using Xunit;
 namespace Pigs.Tests
 {
     [Collection("game")]
-    public class PigTests
+    public class PigTests : PlayTests
     {
-        readonly GameFixture fx;
-        public PigTests(GameFixture fixture) { fx = fixture; }
+        public PigTests(GameFixture fixture) : base(fixture) { }
 
         /// <summary>Ontario emptied of pigs and obstacles, so pigs fly in open sky.</summary>
         City OpenSky()
@@ -90,8 +89,13 @@ namespace Pigs.Tests
         public void SuicidePigHomesOnThePlayer()
         {
             var city = OpenSky();
-            var pig = fx.Run(() => { city.addSuicide(-400, 600); return city.pigs[0]; });
-            var target = fx.Run(() => city.players[0].position);
+            var target = new Vector2(600, 700);
+            var pig = fx.Run(() =>
+            {
+                city.players[0].position = target;
+                city.addSuicide(-400, 100);
+                return city.pigs[0];
+            });
             float before = Vector2.Distance(pig.position, target);
 
             Fly(city, 20);
