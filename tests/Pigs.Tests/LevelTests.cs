@@ -269,8 +269,10 @@ namespace Pigs.Tests
             var p = fx.Run(() => sk.players[0]);
             fx.Run(() => p.score = 0);
 
-            // The boss's 10000 comes as it dies, while drunk pigs it called in are still out.
-            Play.Steps(fx, sk, 600, 200, ShootAcross(sk, 380, 1), () => p.score >= 10000);
+            // The boss's 10000 comes as it dies; a drunk pig still out then holds the win back.
+            Play.Steps(fx, sk, 600, 200, ShootAcross(sk, 380, 1), () => Ui.Field<bool>(sk, "bossDead"));
+            Assert.True(p.score >= 10000);
+            fx.Run(() => { p.bullets.Clear(); sk.addDrunk(100, 150); });
             Play.Steps(fx, sk, 3, each: t => p.health = 100);
             Assert.False(Play.Ended(sk));
 
