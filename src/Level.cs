@@ -927,11 +927,14 @@ namespace pigs
                         Explosion e = new Explosion(explosionTexture, pigs[i].center(), 1.0f);
                         explosions.Add(e);
                     }
-                    else if (pigs[i].ID.Equals("leader") && (!pigs[i].escaped))
+                    else if (pigs[i].ID.Equals("leader")) //if leader re-open to create a leader pig
                     {
                         leaderPigPresent = false;
-                        Explosion e = new Explosion(explosionTexture, pigs[i].center(), 1.0f);
-                        explosions.Add(e);
+                        if (!pigs[i].escaped)
+                        {
+                            Explosion e = new Explosion(explosionTexture, pigs[i].center(), 1.0f);
+                            explosions.Add(e);
+                        }
                     }
                     else if (pigs[i].ID.Equals("drunk") && (!pigs[i].escaped))
                     {
@@ -1686,7 +1689,7 @@ namespace pigs
         public void addLeader(float x, float y)
         {
             // Only one leader pig at a time. leaderPigPresent is cleared in removeInActive when
-            // the leader dies.
+            // the leader is removed, killed or escaped.
             if (!leaderPigPresent)
             {
                 Leader_Pig leader = new Leader_Pig(leaderPig, new Vector2(viewport.Width + x, y), settings.numberOfPlayers);

@@ -193,6 +193,27 @@ namespace Pigs.Tests
             Assert.IsType<GameOverScreen>(fx.Screens().Last());
         }
 
+        [Fact]
+        public void AGeneralPigThatEscapesPastTheLeftEdgeWhileBunniesAreOutMakesRoomForANewOne()
+        {
+            var city = Play.Show(fx, new City(fx.Settings));
+            fx.Run(() =>
+            {
+                city.pigs.Clear();
+                city.addBunny(-700, 300);
+                city.addLeader(-city.viewport.Width - 300, 300);
+            });
+            var leader = fx.Run(() => city.pigs.Single(p => p.ID == "leader"));
+
+            Play.Steps(fx, city, 60, 17);
+            Assert.DoesNotContain(leader, city.pigs);
+            Assert.True(leader.escaped);
+            Assert.Equal(1, city.escaped);
+
+            fx.Run(() => city.addLeader(0, 300));
+            Assert.Single(fx.Run(() => city.pigs.Where(p => p.ID == "leader").ToList()));
+        }
+
         /// <summary>Skips City's waves and brings its steel boss on.</summary>
         void OntarioBoss(City city)
         {
