@@ -435,8 +435,8 @@ namespace pigs
                     {
                         p.health = -1;
                         p.notHit = false;
+                        destroyPlayer(p, gameTime);
                     }
-                    destroyPlayer(p, gameTime);
 
 
                     foreach (Flame f in boss.flames)

@@ -168,7 +168,7 @@ namespace pigs
             foreach (string s in charValues)
             {
                 int value = Convert.ToInt32(s, 16);
-                toR = toR + Char.ConvertFromUtf32(value);
+                toR = toR + (char)value;
             }
             return toR;
         }

@@ -342,7 +342,6 @@ namespace pigs
             if (settings.numberOfPlayers > 4)
             {
                 players[4].Update(gameTime, currentGamePad4State, previousGamePad4State, settings);
-                players[4].finishUpdate(gameTime);
             }
             foreach (Player p in players)
             {
@@ -526,7 +525,7 @@ namespace pigs
                         {
                             p.vertSpeed = 1.0f;
                         }
-                else if (viewport.Y - (p.position.Y + p.texture.Height) < 10 && p.vertSpeed > 0)
+                else if (viewport.Height - (p.position.Y + p.texture.Height) < 10 && p.vertSpeed > 0)
                         {
                             p.vertSpeed = 0.0f;
                         }
@@ -983,6 +982,7 @@ namespace pigs
                     if (!pigs[i].escaped)
                         playSound(pigDyingSound);
                     this.pigs.RemoveAt(i);
+                    i--;
 
                 }
             }//end for i

@@ -61,10 +61,14 @@ namespace pigs
             if (slope == otherLine.slope)
             {
                 // therefore, if it has the same slope and
-                // y-intercept, then the lines are the same.
-                if (yIntercept == otherLine.yIntercept)
+                // y-intercept (the same x, when both are vertical), then the
+                // lines are the same, and the segments meet where both their
+                // x and y ranges overlap.
+                if (float.IsInfinity(slope) ? point1.X == otherLine.point1.X : yIntercept == otherLine.yIntercept)
                 {
-                    return true;
+                    return point1.X <= otherLine.point2.X && otherLine.point1.X <= point2.X
+                        && Math.Min(point1.Y, point2.Y) <= Math.Max(otherLine.point1.Y, otherLine.point2.Y)
+                        && Math.Min(otherLine.point1.Y, otherLine.point2.Y) <= Math.Max(point1.Y, point2.Y);
                 }
                 return false;
             }
@@ -85,8 +89,9 @@ namespace pigs
                 float nonVertMax = Math.Min(point1.Y, point2.Y);
 
                 // if intersecting y value is within the vertical line's
-                // y range, then there is an intersection.
-                if (yIntersection >= nonVertMax && yIntersection <= nonVertMin)
+                // y range, and the vertical line's x is within the other
+                // line's x range, then there is an intersection.
+                if (yIntersection >= nonVertMax && yIntersection <= nonVertMin && otherLine.point1.X <= point1.X && point1.X <= otherLine.point2.X)
                     return true;
 
                 return false;
@@ -114,8 +119,9 @@ namespace pigs
                 float nonVertMax = Math.Min(point1.Y, point2.Y);
 
                 // if the y intersection is within vertical and horizontal
-                // lines' y ranges, then there is an intersection.
-                if (yIntersection >= nonVertMax && yIntersection <= nonVertMin && yIntersection >= vertMax && yIntersection <= vertMin && point1.X < otherLine.point1.X)
+                // lines' y ranges, and the vertical line's x is within this
+                // line's x range, then there is an intersection.
+                if (yIntersection >= nonVertMax && yIntersection <= nonVertMin && yIntersection >= vertMax && yIntersection <= vertMin && point1.X <= otherLine.point1.X && otherLine.point1.X <= point2.X)
                     return true;
 
                 return false;

@@ -119,12 +119,12 @@ namespace pigs
             // Darken down any other screens that were drawn beneath the popup.
             Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
             Vector2 viewportSize = new Vector2(viewport.Width, viewport.Height);
-            base.Draw(gameTime);
           
 
             SpriteBatch sp = ScreenManager.SpriteBatch;
             // At full transition the fade strength is a third of TransitionAlpha.
             this.ScreenManager.FadeBackBufferToBlack(this.TransitionAlpha / 3f);
+            base.Draw(gameTime);
             sp.Begin();
             
             sp.End();

@@ -245,9 +245,7 @@ namespace pigs
             {
                 if (bomb.timer <= 0)
                 {
-                    // Each expired bomb explodes the first bomb in the list, not the bomb just
-                    // tested.
-                    ExplodeBomb(bombs.First());
+                    ExplodeBomb(bomb);
                 }
             }
 
@@ -269,7 +267,7 @@ namespace pigs
             man.Position.X = position.X + 44 + man.Texture.Width / 2;
             man.Position.Y = position.Y + 51 + man.Texture.Height / 2;
 
-            Vector2 manCenter = new Vector2(position.X + rectangle.Width, (Height / 2) + position.Y);
+            Vector2 manCenter = new Vector2(man.Position.X, (Height / 2) + position.Y);
             float deltaX = aimer.Position.X + aimer.Width / 2 - manCenter.X;
             float deltaY = aimer.Position.Y + aimer.Height / 2 - manCenter.Y;
             // Divides by |dx| + |dy|, so the components sum to 1 in magnitude rather than forming

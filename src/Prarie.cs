@@ -403,11 +403,12 @@ namespace pigs
                         playSound(explosionSound);
                         Explosion e = new Explosion(explosionTexture, p.center(), 1);
                         explosions.Add(e);
-                        // Defense rises only on even increments below the maximum; odd ones just
-                        // step the increment, so it takes two drunk collisions to add a point.
+                        // Defense rises only on even increments below the maximum; every collision
+                        // steps the increment, so it takes two drunk collisions to add a point.
                         if (boss.defenseIncrement % 2 == 0 && boss.defenseIncrement != boss.MAX_DEFENSE)
                         {
                             boss.defense++;
+                            boss.defenseIncrement++;
                         }
                         else
                         {

@@ -36,12 +36,12 @@ namespace Pigs.Enemies
             {
                 health = START_HEALTH * 3;
             }
-            // Damage: 1 player gives 5, 3 or 4 players give 8, and any other count gives 10.
+            // Damage: 1 player gives 5, 2 to 4 players give 8, and any other count gives 10.
             if (numPlayers == 1)
             {
                 damage = START_DAMAGE;
             }
-            else if (numPlayers > 2 && numPlayers < 5)
+            else if (numPlayers > 1 && numPlayers < 5)
             {
                 damage = START_DAMAGE + 3;
             }

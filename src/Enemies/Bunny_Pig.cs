@@ -153,13 +153,12 @@ namespace Pigs.Enemies
                 spawn--;
                 if (spawn <= 0 && !leadPig) //if we can spawn a new lead pig, spawn it near the passed in pig
                 {
-                    // Two players fall through to the shortest 100-200 range, the same as five or
-                    // more.
+                    // Two to four players get the 200-300 range; five get the shortest, 100-200.
                     if(numPlayers == 1)
                     {
                         spawn = rand.Next(300, 400); 
                     }
-                    else if(numPlayers > 2 && numPlayers < 5)
+                    else if(numPlayers > 1 && numPlayers < 5)
                     {
                         spawn = rand.Next(200, 300);
                     }
@@ -243,7 +242,7 @@ namespace Pigs.Enemies
                             {
                                 spawn = rand.Next(300, 400) / 2;
                             }
-                            else if (numPlayers > 2 && numPlayers < 5)
+                            else if (numPlayers > 1 && numPlayers < 5)
                             {
                                 spawn = rand.Next(200, 300) / 2;
                             }

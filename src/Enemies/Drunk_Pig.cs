@@ -43,13 +43,13 @@ namespace Pigs.Enemies
             {
                 health = START_HEALTH*3;
             }
-            // Damage uses different bands: 1 player gives 10, 3 or 4 players give 15, and any
-            // other count, including 2, gives 20.
+            // Damage uses different bands: 1 player gives 10, 2 to 4 players give 15, and any
+            // other count gives 20.
             if(numPlayers == 1)
             {
                 damage = START_DAMAGE;
             }
-            else if(numPlayers > 2 && numPlayers < 5)
+            else if(numPlayers > 1 && numPlayers < 5)
             {
                 damage = START_DAMAGE+5;
             }

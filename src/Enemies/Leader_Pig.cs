@@ -72,7 +72,7 @@ namespace Pigs.Enemies
             {
                 damage = START_DAMAGE;
             }
-            else if (numPlayers > 2 && numPlayers < 5)
+            else if (numPlayers > 1 && numPlayers < 5)
             {
                 damage = START_DAMAGE * 2;
             }

@@ -35,7 +35,7 @@ namespace Pigs.Enemies
 
         /// <summary>
         /// Health scales with player count, so 3 players give 9. Damage is 15 for one player, 20
-        /// for three or four, and 30 for any other count.
+        /// for two to four, and 30 for any other count.
         /// </summary>
         public Magic_Pig(Texture2D texture, Vector2 position, int numPlayers)
             : base(texture, position)
@@ -52,7 +52,7 @@ namespace Pigs.Enemies
             {
                 damage = START_DAMAGE + 5;
             }
-            else if (numPlayers > 2 && numPlayers < 5)
+            else if (numPlayers > 1 && numPlayers < 5)
             {
                 damage = START_DAMAGE + 10;
             }
@@ -125,20 +125,24 @@ namespace Pigs.Enemies
                     bool noTeleportObstacle = false;
                     while (!noTeleportObstacle)
                     {
+                        // The pig itself is tested at the destination; a hit picks another one.
+                        noTeleportObstacle = true;
+                        rectangle = new Rectangle((int)position.X, (int)position.Y, source.Width, source.Height);
                         foreach (Scenery obstacle in obstacles)
                         {
-                            if (p.checkCollision(obstacle))
+                            if (checkCollision(obstacle))
                             {
                                 teleportTo = new Vector2(random.Next(500, 1000), random.Next(30,768));
                                 position = teleportTo;
+                                noTeleportObstacle = false;
                                 break;
                             }
                         }
-                        noTeleportObstacle = true;
                     }
                     // The old position is restored here. The actual jump to teleportTo happens in
                     // magicUpdate once the scale animation ends.
                     position = temp;
+                    rectangle = new Rectangle((int)position.X, (int)position.Y, source.Width, source.Height);
                     // Only the first nearby player starts a teleport each frame.
                     break;
                 }

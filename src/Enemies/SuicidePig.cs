@@ -35,12 +35,12 @@ namespace Pigs.Enemies
             {
                 health = START_HEALTH * 3;
             }
-            // Damage: 1 player gives 20, 3 or 4 players give 25, and any other count gives 30.
+            // Damage: 1 player gives 20, 2 to 4 players give 25, and any other count gives 30.
             if (numPlayers == 1)
             {
                 damage = START_DAMAGE;
             }
-            else if (numPlayers > 2 && numPlayers < 5)
+            else if (numPlayers > 1 && numPlayers < 5)
             {
                 damage = START_DAMAGE + 5;
             }

@@ -49,10 +49,10 @@ namespace Pigs.Weapons
             projectileMoveSpeed = 13f;
             reflected = false;
 
-            // Box size follows the rotation: width is |sin(angle) * texture width| + 1 and height
-            // is |cos(angle) * texture height| + 1, so neither is ever zero. For direction (1, 0)
-            // the angle is 0, which gives width 1 and height texture height + 1.
-            this.rectangle = new Rectangle((int)position.X, (int)position.Y, Math.Abs((int)(Math.Sin(angle) * texture.Width)) + 1, Math.Abs((int)(Math.Cos(angle) * texture.Height)) + 1);
+            // Box size follows the rotation: width is |cos(angle) * texture width| + 1 and height
+            // is |sin(angle) * texture height| + 1, so neither is ever zero. For direction (1, 0)
+            // the angle is 0, which gives width texture width + 1 and height 1.
+            this.rectangle = new Rectangle((int)position.X, (int)position.Y, Math.Abs((int)(Math.Cos(angle) * texture.Width)) + 1, Math.Abs((int)(Math.Sin(angle) * texture.Height)) + 1);
             // Every other entry keeps its default alpha of 0; only the four entries below get
             // alpha 90.
             this.colorMap = new Color[(rectangle.Width + 1) * (rectangle.Height + 1)];

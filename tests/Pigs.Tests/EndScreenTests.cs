@@ -86,6 +86,10 @@ namespace Pigs.Tests
             fx.Press(over, Keys.Enter);
             Assert.Equal(new[] { "Main Menu" }, fx.Labels(over));
             Assert.Contains(SavedSk(), e => e.name == "PIGGY4EVER12" && e.score == 5500);
+
+            // A name outside the basic plane is read back as saved, not lost with the tables.
+            fx.Run(() => fx.Settings.hs.updateScores("sk", "PIG\U0001F437", 9000));
+            Assert.Contains(SavedSk(), e => e.name == "PIG\U0001F437" && e.score == 9000);
         }
 
         [Fact]

@@ -133,6 +133,30 @@ namespace Pigs.Tests
             Assert.Empty(fx.Run(() => p.flames.ToList()));
         }
 
+        [Fact]
+        public void EachBombBurstsIntoEightWhenItsOwnTimerRunsOut()
+        {
+            var city = Play.Show(fx, new City(fx.Settings));
+            fx.Run(() =>
+            {
+                var p = city.players[0];
+                p.bullets.Clear();
+                var bombs = new[] { new Bomb(p.bombTexture, new Vector2(600, 300)), new Bomb(p.bombTexture, new Vector2(900, 300)) };
+                foreach (var b in bombs)
+                {
+                    b.Initialize(Vector2.UnitX);
+                    p.bombs.Add(b);
+                }
+                bombs[1].timer = 0;
+
+                p.finishUpdate(Play.Tick(16));
+                Assert.True(bombs[0].active);
+                Assert.False(bombs[1].active);
+                Assert.Equal(8, p.bullets.Count);
+                Assert.All(p.bullets, b => Assert.Equal(bombs[1].center(), b.position));
+            });
+        }
+
         /// <summary>A power-up of the kind at the player; the kind comes from the milliseconds of the drop time.</summary>
         static PowerUp Drop(Level level, string kind)
         {

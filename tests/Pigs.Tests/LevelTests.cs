@@ -214,6 +214,24 @@ namespace Pigs.Tests
             Assert.Single(fx.Run(() => city.pigs.Where(p => p.ID == "leader").ToList()));
         }
 
+        [Fact]
+        public void PigsThatEscapeTogetherAreEachCountedOnce()
+        {
+            var city = Play.Show(fx, new City(fx.Settings));
+            fx.Run(() =>
+            {
+                city.pigs.Clear();
+                city.addBasic(-700, 300);
+                city.addBasic(-700, 500);
+                foreach (var p in city.pigs)
+                    p.position.X = -300;
+                city.removeInActive();
+                city.removeInActive();
+                Assert.Empty(city.pigs);
+                Assert.Equal(2, city.escaped);
+            });
+        }
+
         /// <summary>Skips City's waves and brings its steel boss on.</summary>
         void OntarioBoss(City city)
         {
@@ -274,10 +292,9 @@ namespace Pigs.Tests
             };
         }
 
-        [Fact]
-        public void SaskatchewanIsWonByShootingDownTheBossAndFirstShowsTheNoEscapeAchievement()
+        /// <summary>Skips Saskatchewan's waves; its next update brings the boss on.</summary>
+        Prarie SaskatchewanBoss()
         {
-            Achievements(all: false);
             var sk = Play.Show(fx, new Prarie(fx.Settings));
             fx.Run(() =>
             {
@@ -286,6 +303,34 @@ namespace Pigs.Tests
                 sk.levelTime = 204001;
                 sk.pigs.Clear();
             });
+            return sk;
+        }
+
+        [Fact]
+        public void EverySecondDrunkPigThatReachesTheSaskatchewanBossRaisesItsDefense()
+        {
+            var sk = SaskatchewanBoss();
+            Play.Steps(fx, sk, 1);
+            var boss = fx.Run(() => Ui.Field<Pigs.Enemies.PrairieBoss>(sk, "boss"));
+            for (int i = 0; i < 4; i++)
+            {
+                fx.Run(() =>
+                {
+                    sk.pigs.Clear();
+                    sk.addDrunk(0, 300);
+                    sk.pigs[0].position = boss.position + new Vector2(40, 40);
+                });
+                Play.Steps(fx, sk, 1, each: t => sk.players[0].health = 100);
+                Assert.False(fx.Run(() => sk.pigs[0].active));
+            }
+            Assert.Equal(5, boss.defense);
+        }
+
+        [Fact]
+        public void SaskatchewanIsWonByShootingDownTheBossAndFirstShowsTheNoEscapeAchievement()
+        {
+            Achievements(all: false);
+            var sk = SaskatchewanBoss();
 
             var p = fx.Run(() => sk.players[0]);
             fx.Run(() => p.score = 0);

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using pigs;
@@ -124,6 +126,7 @@ namespace Pigs.Tests
                 var p = city.players[0];
                 var b = new Bullet(p.bulletTexture, pig.position + new Vector2(5, 5));
                 b.Initialize(Vector2.UnitX);
+                Assert.Equal(new Point(b.Width + 1, 1), b.rectangle.Size); // the hit box lies along the flight
                 p.bullets.Add(b);
                 int score = p.score;
 
@@ -133,6 +136,84 @@ namespace Pigs.Tests
                 Assert.Equal(pig.START_HEALTH, pig.health);
                 Assert.True(b.reflected);
                 Assert.Equal(score, p.score);
+            });
+        }
+
+        [Fact]
+        public void PigsMovingDownKeepTheirSpeedUntilTheyNearTheBottom()
+        {
+            var city = OpenSky();
+            var pig = fx.Run(() => { city.addBasic(-400, 300); return city.pigs[0]; });
+            fx.Run(() => pig.vertSpeed = 1);
+            Fly(city, 1);
+            Assert.Equal(1, pig.vertSpeed);
+
+            fx.Run(() => pig.position.Y = city.viewport.Height - pig.Height - 5);
+            Fly(city, 1);
+            Assert.Equal(0, pig.vertSpeed);
+        }
+
+        [Fact]
+        public void EveryPigKindHitsTwoPlayersAsHardAsThreeAndLessThanFive()
+        {
+            var city = OpenSky();
+            // Bunny damage grows with the player count by a rule of its own, and a general's is
+            // the same for any count.
+            float[] Damage(int players) => fx.Run(() =>
+            {
+                fx.Settings.numberOfPlayers = players;
+                city.pigs.Clear();
+                foreach (var add in new Action<float, float>[] { city.addBasic, city.addSuicide, city.addDrunk, city.addMagic, city.addNinja })
+                    add(0, 300);
+                fx.Settings.numberOfPlayers = 1;
+                return city.pigs.Select(p => p.damage).ToArray();
+            });
+            float[] two = Damage(2), five = Damage(5);
+            Assert.Equal(Damage(3), two);
+            Assert.All(two.Zip(five), d => Assert.True(d.First < d.Second));
+        }
+
+        [Fact]
+        public void MagicPigNeverTeleportsIntoScenery()
+        {
+            var city = OpenSky();
+            fx.Run(() =>
+            {
+                var p = city.players[0];
+                city.addMagic(-400, 300);
+                var pig = (Magic_Pig)city.pigs[0];
+                pig.position = p.position + new Vector2(60, 0);
+                pig.rectangle.Location = pig.position.ToPoint();
+                var t = Play.Tick(16);
+                // The first spot the pig would pick, walled off.
+                var r = new Random(t.TotalGameTime.Seconds);
+                var wall = new Scenery(city.slopTexture, new Vector2(r.Next(500, 1000) + 10, r.Next(30, 768) + 10));
+                city.collidableBackground.Add(wall);
+
+                pig.doAI(city.collidableBackground, city.players, t, city.pigs, false);
+                Assert.True(pig.teleporting);
+                var landing = new Rectangle(pig.teleportTo.ToPoint(), pig.rectangle.Size);
+                Assert.False(landing.Intersects(wall.rectangle));
+            });
+        }
+
+        [Fact]
+        public void ObstacleScansMeetOnlySceneryOnTheirLine()
+        {
+            var city = OpenSky();
+            fx.Run(() =>
+            {
+                city.addBasic(-400, 300);
+                var pig = city.pigs[0];
+                pig.position = new Vector2(300, 400);
+                // 40 x 40 blocks; none but the first stands on the scan.
+                string Scan(Vector2 goal, float x, float y) =>
+                    pig.ObstacleMove(new List<Scenery> { new Scenery(city.slopTexture, new Vector2(x, y)) }, "avoid", goal);
+                var left = new Vector2(0, 400);
+                Assert.Equal("bottom", Scan(left, 100, 380));
+                Assert.Equal("none", Scan(left, 500, 380));  // beyond the scan's end, at its height
+                Assert.Equal("none", Scan(left, 500, 400));  // top edge in line with the scan, beyond it
+                Assert.Equal("none", Scan(new Vector2(300, 100), 500, 200)); // beside a vertical scan
             });
         }
 
