@@ -18,13 +18,13 @@ namespace Pigs.Enemies
         HealthBar healthBar;
         GraphicsDevice graphics;
 
-        public MountainBoss(Texture2D texture, Vector2 playerPosition, GraphicsDevice gd, int screenWidth)
-            : base(texture, playerPosition)
+        public MountainBoss(Texture2D texture, Vector2 position, GraphicsDevice gd, int screenWidth)
+            : base(texture, position)
         {
 
             START_SPEED = 0.75f;
             START_HEALTH = 100;
-            health = 100;
+            health = START_HEALTH;
             shouldEatSlop = true;
             ID = "mountainBoss";
             speed = START_SPEED;

@@ -22,8 +22,8 @@ namespace Pigs.Enemies
         public int defenseIncrement = 1;
         public int MAX_DEFENSE = 6;
 
-        public PrairieBoss(Texture2D texture, Vector2 playerPosition, GraphicsDevice gd, int screenWidth)
-            : base(texture, playerPosition)
+        public PrairieBoss(Texture2D texture, Vector2 position, GraphicsDevice gd, int screenWidth)
+            : base(texture, position)
         {
 
             START_SPEED = 1;

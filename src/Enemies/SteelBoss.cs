@@ -23,8 +23,8 @@ namespace Pigs.Enemies
 
         Random rand;
 
-        public SteelBoss(Texture2D texture, Vector2 playerPosition, GraphicsDevice gd, int screenWidth, Texture2D flameTexture)
-            : base(texture, playerPosition)
+        public SteelBoss(Texture2D texture, Vector2 position, GraphicsDevice gd, int screenWidth, Texture2D flameTexture)
+            : base(texture, position)
         {
             flameCount = 0;
             flaming = false;
@@ -32,7 +32,7 @@ namespace Pigs.Enemies
 
             START_SPEED = 0.75f;
             START_HEALTH = 100;
-            health = 100;
+            health = START_HEALTH;
             shouldEatSlop = false;
             ID = "steelBoss";
             speed = START_SPEED;
