@@ -16,7 +16,8 @@ namespace Pigs.Enemies
         HealthBar healthBar;
         GraphicsDevice graphics;
         /// <summary>
-        /// The shown code only sets these defense fields; it never reads them.
+        /// Bullet and flame damage to the boss is divided by defense; drunk pigs that reach the
+        /// boss raise it (Prarie.checkBossCollisions).
         /// </summary>
         public int defense = 3;
         public int defenseIncrement = 1;
