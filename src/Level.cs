@@ -34,7 +34,7 @@ namespace pigs
         public Texture2D basicPigTexture, slopTexture; 
         public Texture2D starTexture, cornTexture;
         public Texture2D ScoreArea, heartTexture;
-        public Texture2D steelPigTexture,suiPig,bunnyPigTexture,drunkPig,ninjaPig,magicPig,leaderPig;
+        public Texture2D steelPigTexture,suicidePigTexture,bunnyPigTexture,drunkPigTexture,ninjaPigTexture,magicPigTexture,leaderPigTexture;
         //current scene
  
         public List<Pig> pigs;
@@ -149,12 +149,12 @@ namespace pigs
             slopTexture = content.Load<Texture2D>("weapons/slop2");
             cornTexture = content.Load<Texture2D>("weapons/corngrid");
             starTexture = content.Load<Texture2D>("weapons/Star");
-            suiPig = content.Load<Texture2D>("enemies/kamikaze");
+            suicidePigTexture = content.Load<Texture2D>("enemies/kamikaze");
             bunnyPigTexture = content.Load<Texture2D>("enemies/bunnypig");
-            drunkPig = content.Load<Texture2D>("enemies/drunkpig");
-            ninjaPig = content.Load<Texture2D>("enemies/ninjapig");
-            magicPig = content.Load<Texture2D>("enemies/magicpig");
-            leaderPig = content.Load<Texture2D>("enemies/generalpig");
+            drunkPigTexture = content.Load<Texture2D>("enemies/drunkpig");
+            ninjaPigTexture = content.Load<Texture2D>("enemies/ninjapig");
+            magicPigTexture = content.Load<Texture2D>("enemies/magicpig");
+            leaderPigTexture = content.Load<Texture2D>("enemies/generalpig");
             //load all users
             createPlayers();
 
@@ -1673,7 +1673,7 @@ namespace pigs
         }
         public void addSuicide(float x, float y)
         {
-            SuicidePig suicidePig = new SuicidePig(suiPig, new Vector2(viewport.Width + x, y), settings.numberOfPlayers);
+            SuicidePig suicidePig = new SuicidePig(suicidePigTexture, new Vector2(viewport.Width + x, y), settings.numberOfPlayers);
             this.pigs.Add(suicidePig);
         }
         public void addBunny(float x, float y)
@@ -1683,7 +1683,7 @@ namespace pigs
         }
         public void addDrunk(float x, float y)
         {
-            Drunk_Pig DrunkPig = new Drunk_Pig(drunkPig, new Vector2(viewport.Width + x, y), settings.numberOfPlayers);
+            Drunk_Pig DrunkPig = new Drunk_Pig(drunkPigTexture, new Vector2(viewport.Width + x, y), settings.numberOfPlayers);
             this.pigs.Add(DrunkPig);
         }
         public void addLeader(float x, float y)
@@ -1692,20 +1692,20 @@ namespace pigs
             // the leader is removed, killed or escaped.
             if (!leaderPigPresent)
             {
-                Leader_Pig leader = new Leader_Pig(leaderPig, new Vector2(viewport.Width + x, y), settings.numberOfPlayers);
+                Leader_Pig leader = new Leader_Pig(leaderPigTexture, new Vector2(viewport.Width + x, y), settings.numberOfPlayers);
                 this.pigs.Add(leader);
                 leaderPigPresent = true;
             }
         }
         public void addMagic(float x, float y)
         {
-            Magic_Pig magicPig1 = new Magic_Pig(magicPig, new Vector2(viewport.Width + x, y), settings.numberOfPlayers);
-            this.pigs.Add(magicPig1);
+            Magic_Pig magicPig = new Magic_Pig(magicPigTexture, new Vector2(viewport.Width + x, y), settings.numberOfPlayers);
+            this.pigs.Add(magicPig);
         }
         public void addNinja(float x, float y)
         {
-            Ninja_Pig ninjaPig1 = new Ninja_Pig(ninjaPig, new Vector2(viewport.Width + x, y), settings.numberOfPlayers);
-            this.pigs.Add(ninjaPig1);
+            Ninja_Pig ninjaPig = new Ninja_Pig(ninjaPigTexture, new Vector2(viewport.Width + x, y), settings.numberOfPlayers);
+            this.pigs.Add(ninjaPig);
         }
 
         public void addSteel(float x, float y)

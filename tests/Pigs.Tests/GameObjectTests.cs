@@ -93,7 +93,7 @@ namespace Pigs.Tests
                 // Mouths (left edge middle) 200, 350 and 200 from the slop.
                 var near = new Basic_Pig(city.basicPigTexture, new Vector2(900, 380), 1);
                 var far = new Basic_Pig(city.basicPigTexture, new Vector2(1050, 380), 1);
-                var notHungry = new SuicidePig(city.suiPig, new Vector2(700, 180), 1);
+                var notHungry = new SuicidePig(city.suicidePigTexture, new Vector2(700, 180), 1);
                 var pigs = new List<Pig> { near, far, notHungry };
 
                 slop.Update(pigs, false);
