@@ -83,15 +83,15 @@ namespace pigs
                 float yIntersection = otherLine.slope * point1.X + otherLine.yIntercept;
 
                 // the highest y coordinate of the vertical line
-                float nonVertMin = Math.Max(point1.Y, point2.Y);
+                float vertMax = Math.Max(point1.Y, point2.Y);
 
                 // the lowest y coordinate of the vertical line
-                float nonVertMax = Math.Min(point1.Y, point2.Y);
+                float vertMin = Math.Min(point1.Y, point2.Y);
 
                 // if intersecting y value is within the vertical line's
                 // y range, and the vertical line's x is within the other
                 // line's x range, then there is an intersection.
-                if (yIntersection >= nonVertMax && yIntersection <= nonVertMin && otherLine.point1.X <= point1.X && point1.X <= otherLine.point2.X)
+                if (yIntersection >= vertMin && yIntersection <= vertMax && otherLine.point1.X <= point1.X && point1.X <= otherLine.point2.X)
                     return true;
 
                 return false;
@@ -105,23 +105,23 @@ namespace pigs
                 float yIntersection = slope * otherLine.point1.X + yIntercept;
 
                 // the highest y coordinate of the vertical line.
-                float vertMin = Math.Max(otherLine.point1.Y, otherLine.point2.Y);
+                float vertMax = Math.Max(otherLine.point1.Y, otherLine.point2.Y);
 
                 // the lowest y coordinate of the vertical line.
-                float vertMax = Math.Min(otherLine.point1.Y, otherLine.point2.Y);
+                float vertMin = Math.Min(otherLine.point1.Y, otherLine.point2.Y);
 
                 // the highest y coordinate of the line that is not
                 // vertical
-                float nonVertMin = Math.Max(point1.Y, point2.Y);
+                float nonVertMax = Math.Max(point1.Y, point2.Y);
 
                 // the lowest y coordinate of the line that is not
                 // vertical
-                float nonVertMax = Math.Min(point1.Y, point2.Y);
+                float nonVertMin = Math.Min(point1.Y, point2.Y);
 
                 // if the y intersection is within vertical and horizontal
                 // lines' y ranges, and the vertical line's x is within this
                 // line's x range, then there is an intersection.
-                if (yIntersection >= nonVertMax && yIntersection <= nonVertMin && yIntersection >= vertMax && yIntersection <= vertMin && point1.X <= otherLine.point1.X && otherLine.point1.X <= point2.X)
+                if (yIntersection >= nonVertMin && yIntersection <= nonVertMax && yIntersection >= vertMin && yIntersection <= vertMax && point1.X <= otherLine.point1.X && otherLine.point1.X <= point2.X)
                     return true;
 
                 return false;
@@ -219,7 +219,7 @@ namespace pigs
             // it about point1. Length is truncated to whole pixels.
             int distance = (int)Vector2.Distance(point1, point2);
             float angle = (float)Math.Atan2((point2.Y - point1.Y), (point2.X - point1.X));
-            spriteBatch.Draw(texture, new Rectangle((int)point1.X, (int)point1.Y, distance, 1), new Rectangle?(new Rectangle(0, 0, 1, 1)), Color.White, angle, Vector2.Zero, SpriteEffects.None, 2);
+            spriteBatch.Draw(texture, new Rectangle((int)point1.X, (int)point1.Y, distance, 1), new Rectangle(0, 0, 1, 1), Color.White, angle, Vector2.Zero, SpriteEffects.None, 2);
         }
     }
 }
