@@ -41,41 +41,41 @@ namespace pigs
                 input = new StreamReader("highscores.txt", false);
                 try
                 {
-                    string t1, t2;
-                    int n;
+                    string name, scoreText;
+                    int score;
                     // Skips the plain-text level label written by saveScores; the section order
                     // must match saveScores exactly.
                     input.ReadLine();
                     for (var i = 0; i < ontScore.Length; i++)
                     {
-                        t1 = toString(input.ReadLine());
-                        t2 = toString(input.ReadLine());
-                        n = stringToNum(t2);
-                        ontScore[i] = new HighScoreEntry(t1.ToString(), n);
+                        name = toString(input.ReadLine());
+                        scoreText = toString(input.ReadLine());
+                        score = stringToNum(scoreText);
+                        ontScore[i] = new HighScoreEntry(name, score);
                     }
                     input.ReadLine();
                     for (var i = 0; i < skScore.Length; i++)
                     {
-                        t1 = toString(input.ReadLine());
-                        t2 = toString(input.ReadLine());
-                        n = stringToNum(t2);
-                        skScore[i] = new HighScoreEntry(t1.ToString(), n);
+                        name = toString(input.ReadLine());
+                        scoreText = toString(input.ReadLine());
+                        score = stringToNum(scoreText);
+                        skScore[i] = new HighScoreEntry(name, score);
                     }
                     input.ReadLine();
                     for (var i = 0; i < bcScore.Length; i++)
                     {
-                        t1 = toString(input.ReadLine());
-                        t2 = toString(input.ReadLine());
-                        n = stringToNum(t2);
-                        bcScore[i] = new HighScoreEntry(t1.ToString(), n);
+                        name = toString(input.ReadLine());
+                        scoreText = toString(input.ReadLine());
+                        score = stringToNum(scoreText);
+                        bcScore[i] = new HighScoreEntry(name, score);
                     }
                     input.ReadLine();
                     for (var i = 0; i < surScore.Length; i++)
                     {
-                        t1 = toString(input.ReadLine());
-                        t2 = toString(input.ReadLine());
-                        n = stringToNum(t2);
-                        surScore[i] = new HighScoreEntry(t1.ToString(), n);
+                        name = toString(input.ReadLine());
+                        scoreText = toString(input.ReadLine());
+                        score = stringToNum(scoreText);
+                        surScore[i] = new HighScoreEntry(name, score);
                     }
                     input.Close();
                 }

@@ -281,12 +281,12 @@ namespace Pigs.Enemies
                 color.A--;
                 color.A--;
             }
-            bool doAlook = false;
+            bool spawnBunny = false;
             if (!leadPig)
             {
                 if (!avoidScenery(obstacles))
                 {
-                    doAlook = doAI(obstacles, pigs, leadPig, p);
+                    spawnBunny = doAI(obstacles, pigs, leadPig, p);
                 }
                 else
                 {
@@ -297,11 +297,11 @@ namespace Pigs.Enemies
             }
             else
             {
-                doAlook = doAI(obstacles, pigs, leadPig, p);
+                spawnBunny = doAI(obstacles, pigs, leadPig, p);
             }
             rectangle = new Rectangle((int)position.X, (int)position.Y, source.Width, source.Height);
             UpdateAnimation();
-            return doAlook;
+            return spawnBunny;
         }
         public void UpdateAnimation()
         {

@@ -153,25 +153,25 @@ namespace Pigs.Enemies
             // Default so steelPig is never null. It is replaced by the last pig with ID "steel"
             // found below.
             SteelPig steelPig = new SteelPig(texture, position);
-            // be ends as 1 only when this is the first magic pig in the list. If another magic pig
-            // comes first, be is 2 and this pig steers no one.
-            int be = 0;
+            // magicOrder ends as 1 only when this is the first magic pig in the list. If another
+            // magic pig comes first, magicOrder is 2 and this pig steers no one.
+            int magicOrder = 0;
 
             foreach (Pig pig in pigs)
             {
                 if (pig.ID.Equals("magic"))
                 {
-                    if (pig == this && be == 0)
+                    if (pig == this && magicOrder == 0)
                     {
-                        be = 1;
+                        magicOrder = 1;
                     }
-                    else if (be == 1)
+                    else if (magicOrder == 1)
                     {
                         continue;
                     }
                     else
                     {
-                        be = 2;
+                        magicOrder = 2;
                     }
                 }
             }
@@ -182,7 +182,7 @@ namespace Pigs.Enemies
                 {
                     steelPig = (SteelPig)pig;
                 }
-                if (be == 1)
+                if (magicOrder == 1)
                 {
                     if (!pig.ghost)
                     {

@@ -105,7 +105,6 @@ namespace Pigs.Enemies
 
         public bool doAI(List<Bullet> bullets, List<Scenery> obstacles, List<Pig> pigs)
         {
-            Bullet bullet;
             Vector2 location;
             float angle;
 
@@ -126,11 +125,10 @@ namespace Pigs.Enemies
             // if one gets close, jump past it and return true
             if (time == 0)
             {
-                foreach (Bullet b in bullets)
+                foreach (Bullet bullet in bullets)
                 {
                     if (time < 1)
                     {
-                        bullet = b;
                         location = new Vector2(position.X + (texture.Width / 2), position.Y + (texture.Height / 2));
 
                         // The trigger radius is the full texture width, measured from the centre
@@ -192,7 +190,7 @@ namespace Pigs.Enemies
 
         public override bool ninjaUpdate(GameTime gameTime, List<Bullet> bullets, List<Scenery> obstacles, List<Pig> pigs)
         {
-            bool endPosition;
+            bool dodged;
 
             // Alpha drops by 3 per update while it is above 70, so starting from 255 it stops at
             // 69 and never wraps.
@@ -201,19 +199,19 @@ namespace Pigs.Enemies
                 this.color.A -= 1; this.color.A -= 1; this.color.A -= 1;
             }
 
-            endPosition = false;
+            dodged = false;
 
             // The AI and the dodge run only when avoidScenery returns false, and true is returned
             // only on a dodge.
             if (!avoidScenery(obstacles))
             {
-                endPosition = doAI(bullets, obstacles, pigs);
+                dodged = doAI(bullets, obstacles, pigs);
             }
 
             this.rectangle = new Rectangle((int)position.X, (int)position.Y, this.source.Width, this.source.Height);
 
             this.UpdateAnimation();
-            return endPosition;
+            return dodged;
         }
 
         public void UpdateAnimation()
