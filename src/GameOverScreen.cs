@@ -105,8 +105,7 @@ namespace pigs
         void saveNameMenuEntrySelected(object sender, PlayerIndexEventArgs e) //changes entries to be: Main Menu, and deactivates high score, so no new best is shown
         {
             MenuEntries.Clear();
-            MenuEntry mainMenu;
-            mainMenu = new MenuEntry("Main Menu");
+            MenuEntry mainMenu = new MenuEntry("Main Menu");
             mainMenu.Selected += MainMenuEntrySelected;
             MenuEntries.Add(mainMenu);
             highScore = false;
@@ -130,7 +129,6 @@ namespace pigs
         public override void Draw(GameTime gameTime)
         {
             Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
-            Vector2 viewportSize = new Vector2(viewport.Width, viewport.Height);
 
             base.Draw(gameTime);
 

@@ -94,7 +94,6 @@ namespace pigs
         public void drawScores(SpriteBatch spriteBatch, HighScoreEntry[] scores)
         {
             Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
-            Vector2 viewportSize = new Vector2(viewport.Width, viewport.Height);
 
             // Squaring the alpha makes the scores fade in and out faster than a linear fade during
             // screen transitions.

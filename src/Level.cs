@@ -249,7 +249,6 @@ namespace pigs
             // Look up inputs for the active player profile.
             int playerIndex = (int)ControllingPlayer.Value;
 
-            KeyboardState keyboardState = input.CurrentKeyboardStates[playerIndex];
             GamePadState gamePadState = input.CurrentGamePadStates[playerIndex];
 
             // A gamepad that was connected and is now unplugged opens the pause menu, the same as

@@ -117,8 +117,6 @@ namespace pigs
         public override void Draw(GameTime gameTime)
         {
             // Darken down any other screens that were drawn beneath the popup.
-            Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
-            Vector2 viewportSize = new Vector2(viewport.Width, viewport.Height);
           
 
             SpriteBatch sp = ScreenManager.SpriteBatch;

@@ -273,7 +273,7 @@ namespace pigs
             // Divides by |dx| + |dy|, so the components sum to 1 in magnitude rather than forming
             // a unit vector. For example, (30, -10) becomes (0.75, -0.25). If the aimer sits
             // exactly on manCenter, both components are NaN.
-            Vector2 updateDirection = new Vector2((float)Math.Abs(deltaX) / (Math.Abs(deltaX) + Math.Abs(deltaY)), deltaY / (Math.Abs(deltaX) + Math.Abs(deltaY)));
+            Vector2 updateDirection = new Vector2(Math.Abs(deltaX) / (Math.Abs(deltaX) + Math.Abs(deltaY)), deltaY / (Math.Abs(deltaX) + Math.Abs(deltaY)));
             if (deltaX >=0)
             {
                 man.Update(updateDirection);
@@ -318,7 +318,7 @@ namespace pigs
 
             // Direction uses the same L1 normalisation: (100, 100) gives (0.5, 0.5), so diagonal
             // fragments move the same L1 distance as axis ones.
-            Vector2 direction = new Vector2((float)deltaX / (Math.Abs(deltaX) + Math.Abs(deltaY)), deltaY / (Math.Abs(deltaX) + Math.Abs(deltaY)));
+            Vector2 direction = new Vector2(deltaX / (Math.Abs(deltaX) + Math.Abs(deltaY)), deltaY / (Math.Abs(deltaX) + Math.Abs(deltaY)));
             Bullet newBullet = new Bullet(bulletTexture, bomb.center());
             newBullet.Initialize(direction);
             bullets.Add(newBullet);

@@ -96,7 +96,6 @@ namespace pigs
             score += acBonus;
 
             highScore = settings.hs.newHighScore(levelName, score);
-            return;
 
         }
 
@@ -159,7 +158,6 @@ namespace pigs
         public override void Draw(GameTime gameTime)
         {
             Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
-            Vector2 viewportSize = new Vector2(viewport.Width, viewport.Height);
 
             base.Draw(gameTime);
 

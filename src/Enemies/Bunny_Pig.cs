@@ -79,7 +79,7 @@ namespace Pigs.Enemies
             up = false;
             // a is at least 1 for any count of zero or more players, so the spawn division cannot
             // divide by zero; for example 2 players gives 250 / 1 = 250.
-            float a = (numPlayers / 2) + (float).5;
+            float a = (numPlayers / 2) + .5f;
             if (a == 0)
             {
                 a = 1;

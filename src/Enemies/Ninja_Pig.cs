@@ -133,7 +133,7 @@ namespace Pigs.Enemies
 
                         // The trigger radius is the full texture width, measured from the centre
                         // of the full texture.
-                        if (Vector2.Distance(location, bullet.position) < (float)texture.Width)
+                        if (Vector2.Distance(location, bullet.position) < texture.Width)
                         {
                             // Reversing the bullet angle points back along the bullet's path. The
                             // pig lands 100 px back if the bullet is above and left of its centre,

@@ -26,7 +26,7 @@ namespace Pigs.Weapons
             Direction = direction;
             // Direction is not normalized, so a longer vector moves the bomb faster. The angle
             // only rotates the sprite.
-            angle = (float)Math.Atan2((double)direction.Y, (double)direction.X);
+            angle = (float)Math.Atan2(direction.Y, direction.X);
             damage = 1;
             projectileMoveSpeed = 13f;
             reflected = false;
