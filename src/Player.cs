@@ -114,7 +114,7 @@ namespace pigs
             minShootTime = TimeSpan.FromSeconds(.15);
             minSlopTime = TimeSpan.FromSeconds(3.5);
             // Starts one full period in the past, so a check against minSlopTime passes at once.
-            prevSlopTime = TimeSpan.FromSeconds(-3.5);
+            prevSlopTime = -minSlopTime;
 
             autoFire = false;
             fireMode = 0;

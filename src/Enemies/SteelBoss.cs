@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
+using Pigs.Weapons;
 using pigs;
 
 namespace Pigs.Enemies
@@ -18,7 +19,7 @@ namespace Pigs.Enemies
         GraphicsDevice graphics;
         int flameCount;//how many more flames to go
         public bool flaming;
-        public List<Pigs.Weapons.Flame> flames;
+        public List<Flame> flames;
         public Texture2D flamesTexture;
 
         Random rand;
@@ -39,7 +40,7 @@ namespace Pigs.Enemies
             isInvincible = true;
             goingUp = true;
 
-            flames = new List<Pigs.Weapons.Flame>();
+            flames = new List<Flame>();
             flamesTexture = flameTexture;
 
             graphics = gd;
@@ -56,7 +57,7 @@ namespace Pigs.Enemies
             // walking in.
             if(position.X < 450 && flaming)
             {
-                Pigs.Weapons.Flame newFlame = new Pigs.Weapons.Flame(flamesTexture, new Vector2(position.X + 10, position.Y + texture.Height / 2 + 28));
+                Flame newFlame = new Flame(flamesTexture, new Vector2(position.X + 10, position.Y + texture.Height / 2 + 28));
                 // Target is 5000 pixels left with up to 150 pixels of vertical spread, so flames
                 // fly left across the screen in a fan.
                 newFlame.Initialize(new Vector2(position.X - 5000,position.Y+texture.Height/2 + rand.Next(-150,150)));
@@ -79,7 +80,7 @@ namespace Pigs.Enemies
                 }
             }
 
-            foreach (Pigs.Weapons.Flame f in flames)
+            foreach (Flame f in flames)
             {
                 f.Update();
             }
@@ -139,7 +140,7 @@ namespace Pigs.Enemies
                 spriteBatch.Draw(texture, position, null, Color.White, 0, Vector2.Zero, 1, effect, 0);
             }
 
-            foreach (Pigs.Weapons.Flame f in flames)
+            foreach (Flame f in flames)
             {
                 f.Draw(spriteBatch);
             }
