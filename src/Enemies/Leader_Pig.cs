@@ -145,16 +145,16 @@ namespace Pigs.Enemies
             {
                 // A result other than "bottom" or "top" means plain leftward movement at the
                 // current speed.
-                string f = ObstacleMove(obstacles, "lead", position);
+                string blocked = ObstacleMove(obstacles, "lead", position);
 
-                if (f.Equals("bottom"))
+                if (blocked.Equals("bottom"))
                 {
                     // Steering moves 1.5 times START_SPEED vertically and uses START_SPEED, not
                     // the current speed, for X.
                     position.Y += 3 * START_SPEED / 2;
                     position.X -= START_SPEED;
                 }
-                else if (f.Equals("top"))
+                else if (blocked.Equals("top"))
                 {
                     position.Y -= 3 * START_SPEED / 2;
                     position.X -= START_SPEED;
