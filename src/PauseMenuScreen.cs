@@ -116,10 +116,8 @@ namespace pigs
         /// </summary>
         public override void Draw(GameTime gameTime)
         {
-            // Darken down any other screens that were drawn beneath the popup.
-          
-
             SpriteBatch sp = ScreenManager.SpriteBatch;
+            // Darken down any other screens that were drawn beneath the popup.
             // At full transition the fade strength is a third of TransitionAlpha.
             this.ScreenManager.FadeBackBufferToBlack(this.TransitionAlpha / 3f);
             base.Draw(gameTime);
